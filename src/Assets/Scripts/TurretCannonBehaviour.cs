@@ -15,7 +15,7 @@ public class TurretCannonBehaviour : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		shoot(transform.FindChild("SoundEffects").gameObject);
 	}
 
 	public void shoot(GameObject soundEffects){
