@@ -43,10 +43,11 @@ public static class Scenes {
 		ShipBehaviour shipBehaviour = ship.AddComponent<ShipBehaviour>();
 		foreach (string name in new[] { "CenterExplosion", "DestroyExplosion", "DestroySmoke" })
 			make(name, ship).AddComponent<ParticleSystem>();
-		foreach ((string name, float x, float z) in new[] { ("LeftExplosion", -2f, 0f), ("RightExplosion", 2f, 0f), ("FrontExplosion", 0f, -2.5f) }) {
+		// FrontExplosion is 5 deep, not 1, so that a fast ship (up to 300 a second) cannot pass a front wall between frames.
+		foreach ((string name, float x, float z, float depth) in new[] { ("LeftExplosion", -2f, 0f, 1f), ("RightExplosion", 2f, 0f, 1f), ("FrontExplosion", 0f, -2.5f, 5f) }) {
 			GameObject explosion = make(name, ship, x, 0, z, name);
 			explosion.AddComponent<ParticleSystem>();
-			box(explosion, 1, 1, 1);
+			box(explosion, 1, 1, depth);
 		}
 		make("Base", ship).AddComponent<Renderer>();
 		foreach (string wings in new[] { "RightWingGroup/WingGroup/Motor CannonPart1 CannonPart2 Wing",
