@@ -14,22 +14,30 @@ while (!Engine.quit && (line = Console.ReadLine()) != null) {
 	string[] words = line.Trim().Split(' ', 2);
 	string[] values = words.Length > 1 ? words[1].Split(' ') : new string[0];
 	int frames = 1;
-	if (words[0] == "click" && !GUI.Click(words[1])) {
-		Console.WriteLine("no button " + words[1]);
-		continue;
-	} else if (words[0] == "press")
-		Input.Press(words[1]);
-	else if (words[0] == "release")
-		Input.Release(words[1]);
-	else if (words[0] == "axis")
-		Input.SetAxis(values[0], number(values[1]));
-	else if (words[0] == "mouse")
-		Input.mousePosition = new Vector3(number(values[0]), number(values[1]), 0);
-	else if (words[0] == "wait")
-		frames = int.Parse(words[1]);
-	else if (words[0] != "click") {
-		Console.WriteLine("commands: click LABEL, press NAME, release NAME, axis NAME VALUE, mouse X Y, wait N");
-		continue;
+	switch (words[0]) {
+		case "click" when !GUI.Click(words[1]):
+			Console.WriteLine("no button " + words[1]);
+			continue;
+		case "click":
+			break;
+		case "press":
+			Input.Press(words[1]);
+			break;
+		case "release":
+			Input.Release(words[1]);
+			break;
+		case "axis":
+			Input.SetAxis(values[0], number(values[1]));
+			break;
+		case "mouse":
+			Input.mousePosition = new Vector3(number(values[0]), number(values[1]), 0);
+			break;
+		case "wait":
+			frames = int.Parse(words[1]);
+			break;
+		default:
+			Console.WriteLine("commands: click LABEL, press NAME, release NAME, axis NAME VALUE, mouse X Y, wait N");
+			continue;
 	}
 	for (int i = 0; i < frames && !Engine.quit; i++)
 		Engine.Frame();

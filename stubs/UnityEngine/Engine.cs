@@ -17,11 +17,15 @@ namespace UnityEngine {
 		private const BindingFlags members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
 		public static void Load(string scene) {
+			clearScene();
+			loaded.Add(scene);
+			scenes[scene]();
+		}
+
+		private static void clearScene() {
 			objects.Clear();
 			destroys.Clear();
 			touching.Clear();
-			loaded.Add(scene);
-			scenes[scene]();
 		}
 
 		// Takes an object out of the scene, to be instantiated later.
@@ -32,9 +36,7 @@ namespace UnityEngine {
 
 		// Empties the scene and the engine's state, as a new start of the game.
 		public static void Reset() {
-			objects.Clear();
-			destroys.Clear();
-			touching.Clear();
+			clearScene();
 			loaded.Clear();
 			sounds.Clear();
 			quit = false;
