@@ -265,7 +265,9 @@ public class TrenchTests {
 		Game.Frames(59);
 		for (int i = 0; i < 3; i++)
 			ship.SendMessage("laserHit");
-		Game.Frames(95);
+		Game.Key("Escape");
+		Assert.True(shipBehaviour.getStopped());
+		Game.Frames(93);
 		Assert.Equal("Main", Game.Scene);
 		Game.Frames(10);
 		Assert.Equal(next, Game.Scene);

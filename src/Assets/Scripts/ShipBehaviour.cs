@@ -149,7 +149,7 @@ public class ShipBehaviour : MonoBehaviour {
 	}
 
 	public void pause(){
-		if(Input.GetKeyUp(KeyCode.Escape)){ 
+		if(Input.GetKeyUp(KeyCode.Escape) && health > 0){ 
 			stopped = !stopped;
 			activatePauseMenu();
 		}
