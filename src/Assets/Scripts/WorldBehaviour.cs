@@ -99,7 +99,7 @@ public class WorldBehaviour : MonoBehaviour
 	
 		private void insertPiece(GameObject pieceObject, string outName){
 		
-				GameObject lastPiece = pieces[2]; //Last element of pieces list
+				GameObject lastPiece = pieces[END]; //Last element of pieces list
 				Vector3 lastPosition = lastPiece.transform.position;
 				GameObject pieceOut = lastPiece.transform.FindChild(outName).gameObject; //The output of the last piece
 
@@ -124,7 +124,7 @@ public class WorldBehaviour : MonoBehaviour
 
 				Destroy(pieces[0],1.0f); //Remove first object of pieces list
 				pieces.RemoveAt(0); //Remove it
-				pieces.Insert(2,instance); //Last element of pieces is now the new piece
+				pieces.Insert(END,instance); //Last element of pieces is now the new piece
 		}
 
 		private void createObstacles(GameObject piece){		
