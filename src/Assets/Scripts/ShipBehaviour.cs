@@ -224,7 +224,7 @@ public class ShipBehaviour : MonoBehaviour {
 		try{
 		transform.FindChild(side).gameObject.particleSystem.Emit(numParticles);
 		}
-		catch(System.Exception e){
+		catch(System.Exception){
 		}
 		if( side.Contains("Left") ){
 			transform.position += jumpSize * world.GetComponent<WorldBehaviour>().getCurrentPieceForwardVector();

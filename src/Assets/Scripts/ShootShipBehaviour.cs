@@ -64,8 +64,7 @@ public class ShootShipBehaviour : MonoBehaviour
 				transform.position += new Vector3 (0, upMovement, 0); //Change the ship's position adding the up value in Y
 				transform.position += sideMovement * new Vector3 (1, 0, 0); //Change the ship's position adding the left-right value in X
 				
-				Vector3 test = transform.position;
-				float x = test.x;
+				float x = transform.position.x;
 				x = Mathf.Clamp (x, -1, 8.5f);//Block excessive left right movement
 
 				transform.position = new Vector3 (x, transform.position.y, transform.position.z);

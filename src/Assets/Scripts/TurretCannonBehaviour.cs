@@ -23,7 +23,7 @@ public class TurretCannonBehaviour : MonoBehaviour {
 		if (!ship.GetComponent<ShipBehaviour>().getStopped() && laser != null && Time.time - lastShoot >= secondsBetweenShoot){
 			// Adding to the world
 			GameObject newLaser = (GameObject)Instantiate( laser, transform.position , transform.rotation );
-			newLaser.SendMessage("setShip",(object)ship);
+			newLaser.SendMessage("setShip",ship);
 
 			// Emit shoot
 			soundEffects.SendMessage("playLaser");
