@@ -30,16 +30,16 @@ public class DefeatMovie : MonoBehaviour {
 			style.font = (Font) Resources.Load("Star_Jedi_Rounded");
 			style.normal.textColor = Color.yellow;
 
-			string to1 = string.Empty;
+			string minutesText = string.Empty;
 			if (minutes < 10)
-				to1 = "0";
-			string to2 = string.Empty;
+				minutesText = "0";
+			string secondsText = string.Empty;
 			if (seconds < 10)
-				to2 = "0";
-			to1 += minutes;
-			to2 += seconds;
+				secondsText = "0";
+			minutesText += minutes;
+			secondsText += seconds;
 			
-			GUI.Box(new Rect(Screen.width - 150,10,100,35), to1 +":" + to2, style);
+			GUI.Box(new Rect(Screen.width - 150,10,100,35), minutesText +":" + secondsText, style);
 					}
 	}
 }

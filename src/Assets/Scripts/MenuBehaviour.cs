@@ -140,16 +140,16 @@ public class MenuBehaviour : MonoBehaviour {
 						int seconds = (int)(time) % 60;
 						int minutes = (int)(time) / 60;
 
-						string to1 = string.Empty;
+						string minutesText = string.Empty;
 						if (minutes < 10)
-								to1 = "0";
-						string to2 = string.Empty;
+								minutesText = "0";
+						string secondsText = string.Empty;
 						if (seconds < 10)
-								to2 = "0";
-						to1 += minutes;
-						to2 += seconds;
+								secondsText = "0";
+						minutesText += minutes;
+						secondsText += seconds;
 						pointStyle.fontSize = 30;
-						GUI.Box(new Rect(Screen.width/2 - 200,Screen.height/2 - 50,400,60), "Your time: " + to1 +":" + to2 ,pointStyle);
+						GUI.Box(new Rect(Screen.width/2 - 200,Screen.height/2 - 50,400,60), "Your time: " + minutesText +":" + secondsText ,pointStyle);
 				}
 				if (GUI.Button(new Rect(Screen.width/2 - 23 * buttonHeight/12,Screen.height/2 + 2 * buttonHeight/3,buttonLength,buttonHeight),"main menu",menuStyle)){
 						soundEffects.SendMessage("playLaser");
