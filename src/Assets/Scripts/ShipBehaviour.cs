@@ -387,18 +387,18 @@ public class ShipBehaviour : MonoBehaviour {
 	private void setHealthBar(){
 
 		// Begin the GUI rendering
-		GUIStyle health = new GUIStyle( GUI.skin.box );
+		GUIStyle healthStyle = new GUIStyle( GUI.skin.box );
 		
-		health.alignment = TextAnchor.MiddleLeft;
+		healthStyle.alignment = TextAnchor.MiddleLeft;
 		
-		health.font = (Font)Resources.Load( "Star_Jedi_Rounded" );
+		healthStyle.font = (Font)Resources.Load( "Star_Jedi_Rounded" );
 
-		health.normal.textColor = Color.black;
+		healthStyle.normal.textColor = Color.black;
 		
-		health.normal.background = healthBarTexture;
+		healthStyle.normal.background = healthBarTexture;
 		
 		// Health bar
-		GUI.Box( new Rect( 20, 10, this.health * 5, 20), "Health", health );	
+		GUI.Box( new Rect( 20, 10, this.health * 5, 20), "Health", healthStyle );	
 	}
 
 	private void setHealthBarTexture(float r, float g, float b){

@@ -99,14 +99,14 @@ public class ShootShipBehaviour : MonoBehaviour
 
 		void OnGUI(){
 				if (countdown) {
-						float deltaTime = maxTime - (Time.time - startTime);
-						int seconds = (int)deltaTime % 60;
+						float remainingTime = maxTime - (Time.time - startTime);
+						int seconds = (int)remainingTime % 60;
 						GUIStyle style = new GUIStyle(GUI.skin.box);
 						style.font = (Font) Resources.Load("Star_Jedi_Rounded");
 						style.normal.textColor = Color.yellow;
 						GUI.Box (new Rect (Screen.width - 300, 10, 180, 35), "shoot now!   " + seconds, style);
 			
-						if (deltaTime <= 0) {
+						if (remainingTime <= 0) {
 								end ();
 						}
 				}
